@@ -104,8 +104,12 @@ namespace BLL
 
                     }
 
-                    string resMessage = FeedbackMessage.OperationFailedMsg;
-                    feedback = new Feedback().SetFeedback(false, resMessage, MessageType.Error, NotificationPlugin.ToastR);
+                    feedback = DailyPostingDL.CloseDailyJournal(dailyPosting);
+                    if (!feedback.SuccessFlag && string.IsNullOrWhiteSpace(feedback.ReturnMessage))
+                    {
+                        string resMessage = FeedbackMessage.OperationFailedMsg;
+                        feedback = new Feedback().SetFeedback(false, resMessage, MessageType.Error, NotificationPlugin.ToastR);
+                    }
                 }
             }
             catch (Exception ex)
