@@ -49,11 +49,7 @@ namespace BLL
             if (value is DateTime)
                 return false;
 
-            // Other value types such as bool or long reach this point and are checked through
-            // their own properties.
-            if (value != null)
-                return IsObjectEmpty(value);
-
+            // Other value types such as bool or long are empty only at their default value.
             if (type.IsValueType && value.Equals(Activator.CreateInstance(type)))
                 return true;
 

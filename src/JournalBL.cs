@@ -57,8 +57,8 @@ namespace BLL
         }
 
         /// <summary>
-        /// Every journal receives the same daily posting, namely the first one returned across all
-        /// postings, or an empty one when there are none.
+        /// Each journal receives its own daily posting (same JournalID), or an empty one when it
+        /// has none.
         /// </summary>
         public List<BOL.Journal> GetAllJournalsWithDailyPosting()
         {
@@ -68,7 +68,7 @@ namespace BLL
                 _lst = GetAll();
                 _lst.ForEach(journal => {
                     // The full daily posting list is reloaded once for each journal.
-                    journal.DailyPosting = new DailyPostingBL().GetAllDailyPostingsWithDetails().FirstOrDefault() ?? new BOL.DailyPosting();
+                    journal.DailyPosting = new DailyPostingBL().GetAllDailyPostingsWithDetails().FirstOrDefault(p => p.JournalID == journal.JournalID) ?? new BOL.DailyPosting();
                 });
             }
             catch (Exception ex)

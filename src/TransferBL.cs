@@ -89,19 +89,18 @@ namespace BLL
 
                     decimal AmountToWithdrawInUSD = 0;
                     decimal AmountToWithdrawInZAR = 0;
-                    // Each matching row replaces the previous amount rather than adding to it;
-                    // with two USD rows of 10 and 20, only 20 is checked.
+                    // The amounts of the rows in one currency are added up.
                     transfer.TransferDetails.ForEach(w => {
 
                         // Only USD and ZAR are checked against the balance; rows in any other
                         // currency are not checked.
                         if (w.CurrencyCode.Trim() == "USD")
                         {
-                            AmountToWithdrawInUSD = w.Amount;
+                            AmountToWithdrawInUSD += w.Amount;
                         }
                         else if (w.CurrencyCode.Trim() == "ZAR")
                         {
-                            AmountToWithdrawInZAR = w.Amount;
+                            AmountToWithdrawInZAR += w.Amount;
                         }
 
                     });
@@ -143,8 +142,7 @@ namespace BLL
 
         #region Supportive methods
         /// <summary>
-        /// Unlike the deposit version, a missing CreatedBy only sets a message and does not stop
-        /// the checks that follow.
+        /// A missing CreatedBy or missing details fail validation with their own message.
         /// </summary>
         private bool ValidateEntity(BOL.Transfer entity)
         {
@@ -153,6 +151,7 @@ namespace BLL
             if (entity.CreatedBy == null)
             {
                 feedback = ShowMessage(false, "Transfers must be associated with the user taking the action!", BOL.MessageType.Error);
+                return false;
             }
             isValid = ValidateCommon(entity);
             if (isValid == false)
@@ -168,9 +167,8 @@ namespace BLL
             }
             else
             {
-                // When there are no detail rows, isValid is still true, so the operation goes on
-                // to the balance check.
                 feedback = ShowMessage(false, "Transfers must be associated with details!", BOL.MessageType.Error);
+                isValid = false;
             }
             return isValid;
         }

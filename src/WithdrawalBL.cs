@@ -88,17 +88,16 @@ namespace BLL
 
                     decimal AmountToWithdrawInUSD = 0;
                     decimal AmountToWithdrawInZAR = 0;
-                    // The last USD row and the last ZAR row win; amounts on several rows of the
-                    // same currency are not summed.
+                    // The amounts of the rows in one currency are added up.
                     withdrawal.WithdrawalDetails.ForEach(w => {
 
                         if (w.CurrencyCode.Trim() == "USD")
                         {
-                            AmountToWithdrawInUSD = w.Amount;
+                            AmountToWithdrawInUSD += w.Amount;
                         }
                         else if (w.CurrencyCode.Trim() == "ZAR")
                         {
-                            AmountToWithdrawInZAR = w.Amount;
+                            AmountToWithdrawInZAR += w.Amount;
                         }
 
                     });

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BLL;
 using BOL;
@@ -45,7 +46,23 @@ namespace BLL.Tests
             Assert.Equal(FeedbackMessage.JournalAlreadyClosedMsg, again.ReturnMessage);
         }
 
-        internal static DailyPosting Posting(Journal journal, System.Collections.Generic.List<DailyPostingDetail> rows)
+        [Fact]
+        public void Journals_EachCarryTheirOwnPosting()
+        {
+            var bl = new JournalBL();
+            var first = (Journal)bl.GetJournalIDAndJournalDate(new DateTime(2024, 2, 1));
+            var second = (Journal)bl.GetJournalIDAndJournalDate(new DateTime(2024, 2, 2));
+            var unposted = (Journal)bl.GetJournalIDAndJournalDate(new DateTime(2024, 2, 3));
+            new DailyPostingBL().CloseDailyJournal(Posting(first, new List<DailyPostingDetail> { new DailyPostingDetail { CurrencyCode = "USD", Amount = 1 } }));
+            new DailyPostingBL().CloseDailyJournal(Posting(second, new List<DailyPostingDetail> { new DailyPostingDetail { CurrencyCode = "USD", Amount = 2 } }));
+
+            var journals = bl.GetAllJournalsWithDailyPosting();
+            Assert.Equal(2m, journals.Single(j => j.JournalID == second.JournalID).DailyPosting.DailyPostingDetails.Single().Amount);
+            Assert.Equal(first.JournalID, journals.Single(j => j.JournalID == first.JournalID).DailyPosting.JournalID);
+            Assert.Equal(0, journals.Single(j => j.JournalID == unposted.JournalID).DailyPosting.PostingID);
+        }
+
+        internal static DailyPosting Posting(Journal journal, List<DailyPostingDetail> rows)
         {
             return new DailyPosting { JournalID = journal.JournalID, JournalDate = journal.JournalDate, PostedBy = "manager", DailyPostingDetails = rows.ToList() };
         }

@@ -63,6 +63,18 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public void Withdrawal_OfTwoRowsInOneCurrencyWhoseSumExceedsTheBalance_IsRefused()
+        {
+            long account = TestDatabase.NewCustomer("Two rows");
+            TestDatabase.Deposit(account, 25, 0);
+            var rows = TestDatabase.Rows<WithdrawalDetail>(10, 0).Concat(TestDatabase.Rows<WithdrawalDetail>(20, 0)).ToList();
+
+            Feedback feedback = new WithdrawalBL().WithdrawalOperations(new Withdrawal { AccountNo = account, CreatedBy = "teller", WithdrawalDetails = rows }, "Insert");
+            Assert.Equal(FeedbackMessage.InsuficientAmountToWithdrawMsg, feedback.ReturnMessage);
+            Assert.Equal(25m, TestDatabase.Balance(account, "AmountInUSD"));
+        }
+
+        [Fact]
         public void Transfer_IsSavedAndReadWithDetails_AndOneToTheSameAccountIsRefused()
         {
             long from = TestDatabase.NewCustomer("Sender"), to = TestDatabase.NewCustomer("Receiver");
@@ -79,6 +91,21 @@ namespace BLL.Tests
             Feedback self = bl.TransferOperations(new Transfer { FromAccount = from, ToAccount = from, CreatedBy = "teller", TransferDetails = TestDatabase.Rows<TransferDetail>(1, 0) }, "Insert");
             Assert.False(self.SuccessFlag);
             Assert.Single(bl.GetAll(), t => t.FromAccount == from);
+        }
+
+        [Fact]
+        public void Transfer_WithoutUserOrWithoutRows_IsRefusedWithItsOwnMessageAndNotSaved()
+        {
+            long from = TestDatabase.NewCustomer("No user"), to = TestDatabase.NewCustomer("No user receiver");
+            TestDatabase.Deposit(from, 100, 0);
+            var bl = new TransferBL();
+
+            Feedback noUser = bl.TransferOperations(new Transfer { FromAccount = from, ToAccount = to, TransferDetails = TestDatabase.Rows<TransferDetail>(10, 0) }, "Insert");
+            Assert.False(noUser.SuccessFlag);
+            Assert.Equal("Transfers must be associated with the user taking the action!", noUser.ReturnMessage);
+            Feedback noRows = bl.TransferOperations(new Transfer { FromAccount = from, ToAccount = to, CreatedBy = "teller" }, "Insert");
+            Assert.Equal("Transfers must be associated with details!", noRows.ReturnMessage);
+            Assert.DoesNotContain(new TransferBL().GetAll(), t => t.FromAccount == from);
         }
 
         [Fact]
