@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using BOL;
@@ -54,7 +55,6 @@ namespace DAL
         /// </summary>
         public static ResponseMessage CustomerOperations(Customer customer, string Op)
         {
-            DbHelper.SuccessMessage(Op); // throws on an unknown Op
             int rows = 1;
             using (var connection = DbHelper.OpenConnection())
             using (var transaction = connection.BeginTransaction())
@@ -63,11 +63,13 @@ namespace DAL
                     customer.CustomerID = DbHelper.InsertReturningID(connection, transaction, "INSERT INTO customer (customer_name) VALUES ($1) RETURNING customer_id", customer.CustomerName);
                 else if (Op == "Update")
                     rows = DbHelper.Execute(connection, transaction, "UPDATE customer SET customer_name = $1 WHERE customer_id = $2", customer.CustomerName, customer.CustomerID);
-                else
+                else if (Op == "Delete")
                 {
                     DbHelper.Execute(connection, transaction, "DELETE FROM customer_document WHERE customer_id = $1", customer.CustomerID);
                     rows = DbHelper.Execute(connection, transaction, "DELETE FROM customer WHERE customer_id = $1", customer.CustomerID);
                 }
+                else
+                    throw new ArgumentException("Unknown operation: " + Op);
 
                 CustomerDocument document = customer.DocumentDetails;
                 if (rows > 0 && Op != "Delete" && document != null)

@@ -52,7 +52,7 @@ namespace BLL.Tests
             var bl = new WithdrawalBL();
 
             Feedback tooMuch = bl.WithdrawalOperations(new Withdrawal { AccountNo = account, CreatedBy = "teller", WithdrawalDetails = TestDatabase.Rows<WithdrawalDetail>(150, 0) }, "Insert");
-            Assert.Equal(BOL.FeedbackMessage.InsuficientAmountToWithdrawMsg, tooMuch.ReturnMessage);
+            Assert.Equal(FeedbackMessage.InsuficientAmountToWithdrawMsg, tooMuch.ReturnMessage);
             var withdrawal = new Withdrawal { AccountNo = account, CreatedBy = "teller", WithdrawalDetails = TestDatabase.Rows<WithdrawalDetail>(40, 0) };
             Assert.True(bl.WithdrawalOperations(withdrawal, "Insert").SuccessFlag);
 
