@@ -115,6 +115,7 @@ namespace BLL
             catch (Exception ex)
             {
                 string s = "Error while saving data to the database: " + ex.Message.ToString();
+                feedback = ShowMessage(false, s, MessageType.Error);
             }
 
             return feedback;
@@ -155,7 +156,7 @@ namespace BLL
             }
 
 
-            if (string.IsNullOrEmpty(entity.JournalID.Trim()) || string.IsNullOrWhiteSpace(entity.JournalID.Trim()) || entity.JournalID.Trim().Equals("0") || entity.JournalID.Trim().Equals("-1"))
+            if (string.IsNullOrEmpty(entity.JournalID?.Trim()) || string.IsNullOrWhiteSpace(entity.JournalID.Trim()) || entity.JournalID.Trim().Equals("0") || entity.JournalID.Trim().Equals("-1"))
             {
                 feedback = ShowMessage(false, "Please choose Journal ID!", MessageType.Error);
                 isValid = false;

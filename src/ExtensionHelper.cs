@@ -11,12 +11,13 @@ namespace BLL
     public static class ExtensionHelper
     {
         /// <summary>
-        /// An object counts as empty when every property is empty; a null object is empty too.
+        /// An object counts as empty when every property (indexers aside) is empty; a null object is
+        /// empty too.
         /// </summary>
         public static bool IsObjectEmpty(this object obj)
         {
             if (obj == null) return true;
-            return obj.GetType().GetProperties()
+            return obj.GetType().GetProperties().Where(x => x.GetIndexParameters().Length == 0)
                         .All(x => IsNullOrEmpty(x.GetValue(obj)));
         }
 

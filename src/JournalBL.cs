@@ -66,9 +66,9 @@ namespace BLL
             try
             {
                 _lst = GetAll();
+                var postings = new DailyPostingBL().GetAllDailyPostingsWithDetails();
                 _lst.ForEach(journal => {
-                    // The full daily posting list is reloaded once for each journal.
-                    journal.DailyPosting = new DailyPostingBL().GetAllDailyPostingsWithDetails().FirstOrDefault(p => p.JournalID == journal.JournalID) ?? new BOL.DailyPosting();
+                    journal.DailyPosting = postings.FirstOrDefault(p => p.JournalID == journal.JournalID) ?? new BOL.DailyPosting();
                 });
             }
             catch (Exception ex)

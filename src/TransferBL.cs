@@ -136,6 +136,7 @@ namespace BLL
             catch (Exception ex)
             {
                 var errMsg = "Error while saving data to the database: " + ex.Message.ToString();
+                feedback = ShowMessage(false, errMsg, BOL.MessageType.Error);
             }
             return feedback;
         }

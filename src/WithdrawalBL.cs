@@ -81,7 +81,7 @@ namespace BLL
                     object response=new CustomerBL().GetAccountBalanceByAccountNo(withdrawal.AccountNo);
 
                     // Balance fields are found by name through reflection; a missing name makes
-                    // First throw, and that exception is swallowed below.
+                    // First throw, and that exception becomes the error feedback below.
                     Type objectType = response.GetType();
                     var balInUSD = System.Convert.ToDecimal(objectType.GetProperties().First(x => x.Name == "AmountInUSD").GetValue(response));
                     var balInZAR = System.Convert.ToDecimal(objectType.GetProperties().First(x => x.Name == "AmountInZAR").GetValue(response));
@@ -130,14 +130,15 @@ namespace BLL
             catch (Exception ex)
             {
                 var errMsg = "Error while saving data to the database: " + ex.Message.ToString();
+                feedback = ShowMessage(false, errMsg, BOL.MessageType.Error);
             }
             return feedback;
         }
 
         #region Supportive methods
         /// <summary>
-        /// A missing user or missing details throws here, and WithdrawalOperations swallows that
-        /// exception.
+        /// A missing user or missing details throws here, and WithdrawalOperations returns that
+        /// exception's message as an error.
         /// </summary>
         private bool ValidateEntity(BOL.Withdrawal entity)
         {

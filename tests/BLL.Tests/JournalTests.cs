@@ -44,6 +44,9 @@ namespace BLL.Tests
             Feedback again = new DailyPostingBL().CloseDailyJournal(Posting(journal, preview));
             Assert.False(again.SuccessFlag);
             Assert.Equal(FeedbackMessage.JournalAlreadyClosedMsg, again.ReturnMessage);
+            DailyPosting noUser = Posting(journal, preview);
+            noUser.PostedBy = null;
+            Assert.Contains("Posting must be associated with the user taking the action!", new DailyPostingBL().CloseDailyJournal(noUser).ReturnMessage);
         }
 
         [Fact]

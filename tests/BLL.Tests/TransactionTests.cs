@@ -63,7 +63,7 @@ namespace BLL.Tests
         }
 
         [Fact]
-        public void Withdrawal_OfTwoRowsInOneCurrencyWhoseSumExceedsTheBalance_IsRefused()
+        public void Withdrawal_OfTwoRowsWhoseSumExceedsTheBalanceOrWithoutUser_IsRefusedWithAMessage()
         {
             long account = TestDatabase.NewCustomer("Two rows");
             TestDatabase.Deposit(account, 25, 0);
@@ -72,6 +72,8 @@ namespace BLL.Tests
             Feedback feedback = new WithdrawalBL().WithdrawalOperations(new Withdrawal { AccountNo = account, CreatedBy = "teller", WithdrawalDetails = rows }, "Insert");
             Assert.Equal(FeedbackMessage.InsuficientAmountToWithdrawMsg, feedback.ReturnMessage);
             Assert.Equal(25m, TestDatabase.Balance(account, "AmountInUSD"));
+            Feedback noUser = new WithdrawalBL().WithdrawalOperations(new Withdrawal { AccountNo = account, WithdrawalDetails = TestDatabase.Rows<WithdrawalDetail>(1, 0) }, "Insert");
+            Assert.Contains("Withdrawals must be associated with the user taking the action!", noUser.ReturnMessage);
         }
 
         [Fact]
@@ -94,7 +96,7 @@ namespace BLL.Tests
         }
 
         [Fact]
-        public void Transfer_WithoutUserOrWithoutRows_IsRefusedWithItsOwnMessageAndNotSaved()
+        public void Transfer_WithoutUserOrRowsOrToAnUnknownAccount_IsRefusedWithAMessageAndNotSaved()
         {
             long from = TestDatabase.NewCustomer("No user"), to = TestDatabase.NewCustomer("No user receiver");
             TestDatabase.Deposit(from, 100, 0);
@@ -105,6 +107,8 @@ namespace BLL.Tests
             Assert.Equal("Transfers must be associated with the user taking the action!", noUser.ReturnMessage);
             Feedback noRows = bl.TransferOperations(new Transfer { FromAccount = from, ToAccount = to, CreatedBy = "teller" }, "Insert");
             Assert.Equal("Transfers must be associated with details!", noRows.ReturnMessage);
+            Feedback unknownReceiver = new TransferBL().TransferOperations(new Transfer { FromAccount = from, ToAccount = -5, CreatedBy = "teller", TransferDetails = TestDatabase.Rows<TransferDetail>(10, 0) }, "Insert");
+            Assert.Equal(MessageType.Error.ToString(), unknownReceiver.MessageType);
             Assert.DoesNotContain(new TransferBL().GetAll(), t => t.FromAccount == from);
         }
 
