@@ -55,7 +55,7 @@ namespace BLL
             }
             catch (Exception ex)
             {
-                var errMsg = "Error while saving data to the database: " + ex.Message.ToString();
+                var errMsg = "Error while saving data to the database: " + ex.Message;
                 return webHelper.SetFeedbackMessages(errMsg, "Error", false);
             }
             return msg;

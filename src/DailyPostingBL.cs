@@ -114,7 +114,7 @@ namespace BLL
             }
             catch (Exception ex)
             {
-                string s = "Error while saving data to the database: " + ex.Message.ToString();
+                string s = "Error while saving data to the database: " + ex.Message;
                 feedback = ShowMessage(false, s, MessageType.Error);
             }
 

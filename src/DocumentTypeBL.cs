@@ -56,7 +56,7 @@ namespace BLL
             }
             catch (Exception ex)
             {
-                string msg = "Error while saving data to the database: " + ex.Message.ToString();
+                string msg = "Error while saving data to the database: " + ex.Message;
                 return webHelper.SetFeedbackMessages(msg, "Error", false);
             }
 

@@ -129,7 +129,7 @@ namespace BLL
             }
             catch (Exception ex)
             {
-                var errMsg = "Error while saving data to the database: " + ex.Message.ToString();
+                var errMsg = "Error while saving data to the database: " + ex.Message;
                 feedback = ShowMessage(false, errMsg, BOL.MessageType.Error);
             }
             return feedback;
