@@ -114,8 +114,8 @@ namespace BLL
             }
             catch (Exception ex)
             {
-                string s = "Error while saving data to the database: " + ex.Message;
-                feedback = ShowMessage(false, s, MessageType.Error);
+                string errMsg = "Error while saving data to the database: " + ex.Message;
+                feedback = ShowMessage(false, errMsg, MessageType.Error);
             }
 
             return feedback;

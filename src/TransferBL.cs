@@ -87,32 +87,32 @@ namespace BLL
                      var balInUSD = System.Convert.ToDecimal(objectType.GetProperties().First(x => x.Name == "AmountInUSD").GetValue(response));
                     var balInZAR = System.Convert.ToDecimal(objectType.GetProperties().First(x => x.Name == "AmountInZAR").GetValue(response));
 
-                    decimal AmountToWithdrawInUSD = 0;
-                    decimal AmountToWithdrawInZAR = 0;
+                    decimal AmountToTransferInUSD = 0;
+                    decimal AmountToTransferInZAR = 0;
                     // The amounts of the rows in one currency are added up.
-                    transfer.TransferDetails.ForEach(w => {
+                    transfer.TransferDetails.ForEach(t => {
 
                         // Only USD and ZAR are checked against the balance; rows in any other
                         // currency are not checked.
-                        if (w.CurrencyCode.Trim() == "USD")
+                        if (t.CurrencyCode.Trim() == "USD")
                         {
-                            AmountToWithdrawInUSD += w.Amount;
+                            AmountToTransferInUSD += t.Amount;
                         }
-                        else if (w.CurrencyCode.Trim() == "ZAR")
+                        else if (t.CurrencyCode.Trim() == "ZAR")
                         {
-                            AmountToWithdrawInZAR += w.Amount;
+                            AmountToTransferInZAR += t.Amount;
                         }
 
                     });
 
                    
-                    if (AmountToWithdrawInUSD == 0 && AmountToWithdrawInZAR == 0)
+                    if (AmountToTransferInUSD == 0 && AmountToTransferInZAR == 0)
                     {
                         var MessageToShow = BOL.FeedbackMessage.ZeroWithdrawalMsg;
                         feedback = new BOL.Feedback().SetFeedback(false, MessageToShow, BOL.MessageType.Error, BOL.NotificationPlugin.Sweetalert);
                         return feedback;
                     }
-                    else if (AmountToWithdrawInUSD > balInUSD || AmountToWithdrawInZAR > balInZAR)
+                    else if (AmountToTransferInUSD > balInUSD || AmountToTransferInZAR > balInZAR)
                     {
                         var MessageToShow = BOL.FeedbackMessage.InsuficientAmountToTransferMsg;
                         feedback = new BOL.Feedback().SetFeedback(false, MessageToShow, BOL.MessageType.Error, BOL.NotificationPlugin.Sweetalert);
